@@ -56,6 +56,7 @@ public class GameManager : MonoBehaviour
 	public AudioClip highScoreClip;
 	
 	private int lastSecond;
+	private static readonly Vector3 baseGravity = Physics.gravity;
 	// Use this for initialization
 	void Start ()
 	{
@@ -94,7 +95,7 @@ public class GameManager : MonoBehaviour
 		}
 		
 		//Adjust gravity
-		Physics.gravity *= stability;
+		Physics.gravity = baseGravity * stability;
 		Player player = chopperTrans.GetComponent<Player>();
 		player.upForce *= stability;
 		
