@@ -1,5 +1,6 @@
 // Stand-in for the StoreKit plug-in, a billing service that is not rebuilt: no payment is ever
-// taken, so every purchase is answered unpaid, a frame later, through StoreKitManager.
+// taken, so every purchase is answered unpaid, a second of real time later (as over a network),
+// through StoreKitManager.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -33,11 +34,11 @@ public class StoreKitManager : MonoBehaviour
 	public static event Action<string> purchaseCancelled;
 #pragma warning restore 67
 	public static event Action<string> purchaseFailed;
-	static readonly Queue<Action> answers = new Queue<Action>();
+	static readonly Queue<KeyValuePair<float, Action>> answers = new Queue<KeyValuePair<float, Action>>();
 
 	internal static void Answer(Action answer)
 	{
-		answers.Enqueue(answer);
+		answers.Enqueue(new KeyValuePair<float, Action>(Time.realtimeSinceStartup + 1, answer));
 	}
 
 	internal static void Failed(string error)
@@ -47,9 +48,9 @@ public class StoreKitManager : MonoBehaviour
 
 	void Update()
 	{
-		for (int count = answers.Count; count > 0; --count)
+		while (answers.Count > 0 && answers.Peek().Key <= Time.realtimeSinceStartup)
 		{
-			answers.Dequeue()();
+			answers.Dequeue().Value();
 		}
 	}
 }
