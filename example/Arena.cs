@@ -35,6 +35,7 @@ public static partial class Levels
 		water.moveAmount = 0.5f;
 		Box(Make("WallLeft", null, -25, 5), 1, 30, false, "Wall");
 		Box(Make("WallRight", null, 25, 5), 1, 30, false, "Wall");
+		Box(Make("WallTop", null, 0, 5.5f), 52, 1, false, "Wall");
 
 		w.player = Make("Player");
 		Box(w.player, 1.2f, 0.6f, false, "Player");

@@ -50,6 +50,7 @@ public static class Play
 	public static void ToGame(params (string key, int value)[] saved)
 	{
 		Start(saved);
+		PlayerPrefs.SetInt("FirstPlay", 1);
 		Do("wait 3.5", "click Play", "wait 2.2");
 		Assert.Equal("Game", Application.loadedLevelName);
 	}
@@ -70,6 +71,39 @@ public static class Play
 	public static Transform Chopper
 	{
 		get { return GameObject.Find("Player").transform; }
+	}
+
+	public static object Field(object target, string name, object value = null)
+	{
+		System.Reflection.FieldInfo field = target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+		if (value != null)
+		{
+			field.SetValue(target, value);
+		}
+		return field.GetValue(target);
+	}
+
+	// Hovers with the saver over someone in the sea until they are pulled up.
+	public static Person Pick()
+	{
+		Person person = null;
+		foreach (GameObject g in Engine.Objects)
+		{
+			if (person == null && g.active && g.GetComponent<Person>() != null && g.transform.parent == null)
+			{
+				person = g.GetComponent<Person>();
+			}
+		}
+		Vector3 at = person.transform.position;
+		Hover(at.x - 0.3f, at.y + 1.8f);
+		Do("wait 6");
+		return person;
+	}
+
+	public static void ToShip()
+	{
+		Vector3 at = GameObject.Find("SpawnPoint").transform.position;
+		Hover(at.x, at.y);
 	}
 
 	// Holds the chopper still at a place, as a finger would.
