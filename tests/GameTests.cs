@@ -73,4 +73,106 @@ public class GameTests
 		Assert.Null(person.transform.parent);
 		Assert.DoesNotContain("saved person", Play.Do("wait 10", "show"));
 	}
+
+	[Fact]
+	public void DrowningPeopleSinkAndComeBackElsewhereWhileIndicatorsPointOffScreen()
+	{
+		Play.ToGame();
+		Assert.Contains("IndicatorBar", Play.Show());
+		Person person = Play.Find<Person>();
+		float bar = (float)Play.Field(person, "drownTimer"), y = person.transform.position.y, x = person.transform.position.x;
+		Play.Do("wait 1");
+		Assert.True((float)Play.Field(person, "drownTimer") < bar);
+		Play.Field(person, "drownTimer", 0.05f);
+		Play.Do("wait 0.2");
+		Assert.False(person.gameObject.active);
+		Assert.True(person.transform.position.y < y || person.transform.position.x != x);
+		Play.Do("wait 4");
+		Assert.True(person.gameObject.active);
+		Assert.NotEqual(x, person.transform.position.x);
+		Assert.Equal(1f, (float)Play.Field(person, "drownTimer") / 40f, 1);
+
+		Play.Pick();
+		GameObject shipIndicator = (GameObject)Play.Field(Play.Find<Ship>(), "ourIndicator");
+		Play.Hover(Play.Find<Ship>().transform.position.x + 12, 2);
+		Play.Do("wait 0.1");
+		Assert.True(shipIndicator.active);
+	}
+
+	[Fact]
+	public void ACrashPutsTheChopperBackAtTheShipAndItsPeopleBackInTheSea()
+	{
+		Play.ToGame();
+		Person person = Play.Pick();
+		Play.Hover(0, -3.5f);
+		Assert.Contains("sound: splash", Play.Do("wait 0.1"));
+		Vector3 spawn = GameObject.Find("SpawnPoint").transform.position;
+		Assert.Equal(spawn.x, Play.Chopper.position.x, 1);
+		Assert.Null(person.transform.parent);
+		Assert.False(Play.Chopper.GetComponent<Player>().IsAtCapacity());
+		Play.Do("wait 8");
+		Assert.True(person.gameObject.active);
+		Assert.True(person.ourRender.active);
+	}
+
+	[Fact]
+	public void CoinGroupsAppearAndACoinFlownThroughBurstsAndCounts()
+	{
+		Play.ToGame();
+		GameObject coin = null;
+		foreach (GameObject g in Engine.Objects)
+		{
+			coin = coin ?? (g.tag == "Coin" ? g : null);
+		}
+		Play.Hover(coin.transform.position.x, coin.transform.position.y);
+		Assert.Contains("sound: coin", Play.Do("wait 0.1"));
+		Assert.False(coin);
+		Assert.NotNull(GameObject.Find("Burst(Clone)"));
+		Play.Do("wait 1");
+		Assert.Null(GameObject.Find("Burst(Clone)"));
+		Play.Field(Play.Find<GameManager>(), "gameTimer", 0.5f);
+		Assert.Contains("\"Coins Earned: 1\"", Play.Do("wait 1", "show"));
+	}
+
+	[Fact]
+	public void TimeUpBanksTheCoinsAndKeepsTheHighScorePerDifficulty()
+	{
+		Play.ToGame(("Coins", 5));
+		Play.Pick();
+		Play.ToShip();
+		Play.Do("wait 1.2");
+		Play.Field(Play.Find<GameManager>(), "gameTimer", 0.5f);
+		string over = Play.Do("wait 1", "show");
+		Assert.Contains("\"Coins Earned: 10\"", over);
+		Assert.Contains("\"New High Score!\"", over);
+		Assert.Contains("\"High Score: 1\"", over);
+		Assert.Contains("score 1 reported to HIGHSCORE_EASY", over);
+		Assert.Contains("sound: highscore", over);
+		Assert.Equal(15, GameObject.Find("Statics").GetComponent<Unlocks>().GetCoins());
+		Assert.Contains("[Retry]", over);
+
+		Play.Do("click Retry", "wait 2.2");
+		Play.Field(Play.Find<GameManager>(), "gameTimer", 0.5f);
+		string again = Play.Do("wait 1", "show");
+		Assert.Contains("\"Last: 0\"", again);
+		Assert.Contains("\"High Score: 1\"", again);
+		Assert.Contains("sound: gameover", again);
+		Assert.Contains("\"Current High Score: 1\"", Play.Do("click MainMenu", "wait 0.1", "show"));
+		Assert.Equal(0, PlayerPrefs.GetInt("HighScore1", 0));
+	}
+
+	[Fact]
+	public void PauseResumeAndComingBackFromTheBackground()
+	{
+		Play.ToGame();
+		string paused = Play.Do("click Pause", "wait 1", "show");
+		Assert.Contains("[Resume]", paused);
+		Assert.DoesNotContain("[Pause]", paused);
+		Assert.Contains("\"Time Left: 1:29\"", Play.Do("wait 3", "show"));
+		Assert.Contains("[Pause]", Play.Do("click Resume", "wait 1", "show"));
+		Assert.Equal(1, Time.timeScale);
+		Assert.Contains("[Resume]", Play.Do("away", "wait 1", "show"));
+		Assert.Equal(0, Time.timeScale);
+		Assert.Contains("\"3\"", Play.Do("click Retry", "wait 0.1", "show"));
+	}
 }
