@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using Xunit;
 
@@ -91,12 +92,35 @@ public class GameTests
 		Assert.True(person.gameObject.active);
 		Assert.NotEqual(x, person.transform.position.x);
 		Assert.Equal(1f, (float)Play.Field(person, "drownTimer") / 40f, 1);
+		foreach (Person each in Play.All<Person>())
+		{
+			Play.Field(each, "drownTimer", 0.05f);
+		}
+		Play.Do("wait 0.2");
+		Assert.Equal(3, Play.All<Person>().Count);
 
 		Play.Pick();
 		GameObject shipIndicator = (GameObject)Play.Field(Play.Find<Ship>(), "ourIndicator");
 		Play.Hover(Play.Find<Ship>().transform.position.x + 12, 2);
 		Play.Do("wait 0.1");
 		Assert.True(shipIndicator.active);
+	}
+
+	[Fact]
+	public void TheChopperCarriesUpToItsCapacityAndSetsThemDownOneByOne()
+	{
+		Play.ToGame(("Unlock0", 1));
+		Player player = Play.Chopper.GetComponent<Player>();
+		Play.Pick();
+		Assert.False(player.IsAtCapacity());
+		Assert.True(player.saver.gameObject.active);
+		Play.Pick();
+		Assert.True(player.IsAtCapacity());
+		Assert.False(player.saver.gameObject.active);
+		Play.ToShip();
+		Assert.Contains("\"Rescued: 1\"", Play.Do("wait 1.2", "show"));
+		Assert.Contains("\"Rescued: 2\"", Play.Do("wait 1", "show"));
+		Assert.False(player.IsAtCapacity());
 	}
 
 	[Fact]
@@ -119,11 +143,7 @@ public class GameTests
 	public void CoinGroupsAppearAndACoinFlownThroughBurstsAndCounts()
 	{
 		Play.ToGame();
-		GameObject coin = null;
-		foreach (GameObject g in Engine.Objects)
-		{
-			coin = coin ?? (g.tag == "Coin" ? g : null);
-		}
+		GameObject coin = Play.All<Coin>()[0].gameObject;
 		Play.Hover(coin.transform.position.x, coin.transform.position.y);
 		Assert.Contains("sound: coin", Play.Do("wait 0.1"));
 		Assert.False(coin);
@@ -174,5 +194,33 @@ public class GameTests
 		Assert.Contains("[Resume]", Play.Do("away", "wait 1", "show"));
 		Assert.Equal(0, Time.timeScale);
 		Assert.Contains("\"3\"", Play.Do("click Retry", "wait 0.1", "show"));
+	}
+
+	[Fact]
+	public void AchievementsAreReportedOnceAndNotAgainAfterTheNextStart()
+	{
+		Play.ToGame(("Coins", 999990));
+		string earned = SaveFiftyAtTheLastSecond();
+		foreach (string id in new[] { "LASTSECOND", "TIMETRAVEL", "GREATSCORE", "MILLIONARE" })
+		{
+			Assert.Equal(1, earned.Split("achievement " + id + " reported").Length - 1);
+		}
+		Play.Restart();
+		Play.Do("wait 3.5", "click Play", "wait 2.2");
+		Assert.DoesNotContain("achievement", SaveFiftyAtTheLastSecond());
+	}
+
+	static string SaveFiftyAtTheLastSecond()
+	{
+		System.IO.StringWriter output = new System.IO.StringWriter();
+		Console.SetOut(output);
+		GameManager manager = Play.Find<GameManager>();
+		Play.Field(manager, "gameTimer", 1.5f);
+		for (int i = 0; i < 50; ++i)
+		{
+			manager.PersonSaved();
+		}
+		Play.Field(manager, "gameTimer", 0.5f);
+		return output + Play.Do("wait 1");
 	}
 }

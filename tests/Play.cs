@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -55,17 +56,22 @@ public static class Play
 		Assert.Equal("Game", Application.loadedLevelName);
 	}
 
-	public static T Find<T>(string name = null) where T : Component
+	public static List<T> All<T>() where T : Component
 	{
+		List<T> found = new List<T>();
 		foreach (GameObject g in Engine.Objects)
 		{
-			T c = g.GetComponent<T>();
-			if (c != null && g.active && (name == null || g.name == name))
+			if (g.active && g.GetComponent<T>() != null)
 			{
-				return c;
+				found.Add(g.GetComponent<T>());
 			}
 		}
-		return null;
+		return found;
+	}
+
+	public static T Find<T>() where T : Component
+	{
+		return All<T>().Count > 0 ? All<T>()[0] : null;
 	}
 
 	public static Transform Chopper
@@ -86,14 +92,7 @@ public static class Play
 	// Hovers with the saver over someone in the sea until they are pulled up.
 	public static Person Pick()
 	{
-		Person person = null;
-		foreach (GameObject g in Engine.Objects)
-		{
-			if (person == null && g.active && g.GetComponent<Person>() != null && g.transform.parent == null)
-			{
-				person = g.GetComponent<Person>();
-			}
-		}
+		Person person = All<Person>().Find(p => p.transform.parent == null);
 		Vector3 at = person.transform.position;
 		Hover(at.x - 0.3f, at.y + 1.8f);
 		Do("wait 6");
