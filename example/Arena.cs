@@ -39,7 +39,7 @@ public static partial class Levels
 
 		w.player = Make("Player");
 		Box(w.player, 1.2f, 0.6f, false, "Player");
-		w.player.AddComponent<Rigidbody>().drag = 2;
+		w.player.AddComponent<Rigidbody>().drag = 3;
 		Speaker(w.player);
 		Player player = w.player.AddComponent<Player>();
 		player.upForce = 20;
@@ -54,7 +54,7 @@ public static partial class Levels
 		player.ropeRender = Make("RopeRender", player.rope);
 		player.saverRender = Make("SaverRender", player.rope, 0, -1.5f);
 		player.saver = Make("Saver", player.rope, 0, -1.5f).transform;
-		Box(player.saver.gameObject, 1, 0.6f, true, "Saver");
+		Box(player.saver.gameObject, 1, 1, true, "Saver");
 		player.turnOffRopeY = 0.5f;
 		player.retractSpeed = 3;
 		player.retractOffset = 1.5f;
