@@ -76,11 +76,11 @@ namespace UnityEngine
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 	}
 
+	// mass 1
 	public sealed class Rigidbody : Component
 	{
 		public Vector3 velocity;
 		public Vector3 angularVelocity;
-		public float mass = 1;
 		public float drag;
 		public bool isKinematic;
 		internal Vector3 force;
@@ -96,7 +96,6 @@ namespace UnityEngine
 	{
 		public Vector3 size = Vector3.one;
 		public bool isTrigger;
-		public bool enabled = true;
 	}
 
 	public sealed class Collision

@@ -77,11 +77,6 @@ namespace UnityEngine
 		{
 			return !(a == b);
 		}
-
-		public override string ToString()
-		{
-			return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z);
-		}
 	}
 
 	public struct Quaternion
