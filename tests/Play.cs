@@ -71,7 +71,8 @@ public static class Play
 
 	public static T Find<T>() where T : Component
 	{
-		return All<T>().Count > 0 ? All<T>()[0] : null;
+		List<T> all = All<T>();
+		return all.Count > 0 ? all[0] : null;
 	}
 
 	public static Transform Chopper
