@@ -49,11 +49,7 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original)
 		{
-			GameObject source = original as GameObject;
-			if (source == null)
-			{
-				source = ((Component)original).gameObject;
-			}
+			GameObject source = Owner(original);
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject copy = Copy(source, null, map);
 			foreach (Object made in map.Values)
@@ -70,10 +66,16 @@ namespace UnityEngine
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			Object copy = Instantiate(original);
-			Transform t = copy is GameObject g ? g.transform : ((Component)copy).transform;
+			Transform t = Owner(copy).transform;
 			t.position = position;
 			t.rotation = rotation;
 			return copy;
+		}
+
+		// the GameObject itself, or the one a component is on
+		static GameObject Owner(Object o)
+		{
+			return o as GameObject ?? ((Component)o).gameObject;
 		}
 
 		static GameObject Copy(GameObject source, Transform parent, Dictionary<Object, Object> map)
@@ -147,8 +149,7 @@ namespace UnityEngine
 
 		public static void DontDestroyOnLoad(Object target)
 		{
-			GameObject g = target as GameObject ?? ((Component)target).gameObject;
-			g.transform.root.gameObject.kept = true;
+			Owner(target).transform.root.gameObject.kept = true;
 		}
 	}
 
