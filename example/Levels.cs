@@ -73,7 +73,7 @@ public static partial class Levels
 		Button("TutorialNo", menu.tutorialScaleScript.transform, 60, -40, m, "TutorialNoClicked");
 
 		Transform store = Make("StorePanel", ui).transform;
-		menu.storeMoveScript = Slide(store.gameObject, V(0, -400), V(0, 0), m, "StoreAnimationDone");
+		menu.storeMoveScript = Slide(store.gameObject, V(600, 0), V(0, 0), m, "StoreAnimationDone");
 		menu.storeDisableButtons = new[] { Button("Capacity", store, -100, 60, m, "CapacityClicked"), Button("Stability", store, 100, 60, m, "StabilityClicked"), Button("Endurance", store, -100, 0, m, "EnduranceClicked"), Button("SaveTime", store, 100, 0, m, "SaveTimeClicked"), Button("AddCoins", store, -100, -80, m, "AddCoinsClicked"), Button("StoreDone", store, 100, -80, m, "StoreDoneClicked") };
 
 		Transform window = Make("UpgradeWindow", ui).transform;

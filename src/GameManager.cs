@@ -108,6 +108,11 @@ public class GameManager : MonoBehaviour
 		Time.timeScale = 0;
 	}
 	
+	void OnDestroy()
+	{
+		Physics.gravity = baseGravity;
+	}
+	
 	void OnApplicationPause(bool focus)
 	{ 
 		if(!focus)

@@ -28,7 +28,7 @@ public class Indicator : MonoBehaviour
 		minYPosition *= scale;
 		maxYPosition *= scale;
 		
-		maxDistanceToDisable *= maxDistanceToDisable;
+		maxDistanceToDisable = (maxDistanceToPlayer + maxDistanceToDisable) * (maxDistanceToPlayer + maxDistanceToDisable);
 		maxDistanceToPlayer *= maxDistanceToPlayer;
 		minDistanceToPlayer *= minDistanceToPlayer;
 		
@@ -45,7 +45,7 @@ public class Indicator : MonoBehaviour
 			heightPercent = 1.0f;
 			
 			//If distance is also greater than max distance then remove
-			if(distance > maxDistanceToPlayer + maxDistanceToDisable)
+			if(distance > maxDistanceToDisable)
 			{
 				gameObject.SetActiveRecursively(false);
 				return;

@@ -586,7 +586,7 @@ public class MainMenu : MonoBehaviour {
 			}
 		}
 		
-		if (storeMoveScript.position.y == storeMoveScript.from.y)
+		if (storeMoveScript.position.x == storeMoveScript.from.x)
 		{
 			storeShowing = false;
 		}

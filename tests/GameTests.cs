@@ -23,6 +23,8 @@ public class GameTests
 		Assert.Equal(-9.81f * 0.9f, Physics.gravity.y, 3);
 		Play.Do("click Pause", "wait 1", "click Retry", "wait 0.1");
 		Assert.Equal(-9.81f * 0.9f, Physics.gravity.y, 3);
+		Play.Do("click Pause", "wait 1", "click MainMenu", "wait 0.1");
+		Assert.Equal(-9.81f, Physics.gravity.y, 3);
 	}
 
 	[Fact]
