@@ -86,7 +86,7 @@ public class GameManager : MonoBehaviour
 		//Get any achievements and stability mods
 		float stability = 1.0f;
 		GameObject stat = GameObject.Find("Statics");
-		if((bool)stat)
+		if(stat)
 		{
 			Unlocks unlocks = stat.GetComponent<Unlocks>();
 			achievementsScript = stat.GetComponent<Achievements>();
@@ -209,7 +209,7 @@ public class GameManager : MonoBehaviour
 		coinsEarnedText.text = "Coins Earned: " + coinsCollected;
 		
 		GameObject stat = GameObject.Find("Statics");
-		if((bool)stat)
+		if(stat)
 		{
 			Unlocks unlocks = stat.GetComponent<Unlocks>();
 			unlocks.AddCoins(coinsCollected);
@@ -307,7 +307,7 @@ public class GameManager : MonoBehaviour
 		
 		audio.PlayOneShot(savePersonClip);
 		
-		if((bool)achievementsScript && gameTimer < 2.0f)
+		if(achievementsScript && gameTimer < 2.0f)
 		{
 			achievementsScript.GotAchievement(Achievements.ACHIEVEMENTS.LASTSECOND);
 		}
@@ -315,7 +315,7 @@ public class GameManager : MonoBehaviour
 		//Add upgrade time
 		gameTimer += timeUpgrade;
 		
-		if((bool)achievementsScript)
+		if(achievementsScript)
 		{
 			int diff = PlayerPrefs.GetInt("Difficulty", 0);
 			float normal = gameTimes[diff];

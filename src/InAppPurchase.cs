@@ -20,7 +20,7 @@ public class InAppPurchase : MonoBehaviour
 	void Start ()
 	{
 		GameObject stat = GameObject.Find("Statics");
-		if((bool)stat)
+		if(stat)
 		{
 			unlockScript = stat.GetComponent<Unlocks>();
 		}

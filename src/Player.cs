@@ -65,7 +65,7 @@ public class Player : MonoBehaviour
 		if (staticsObject)
 		{
 			Unlocks unlocksScript = staticsObject.GetComponent<Unlocks>();
-			numOfPeopleAllowed = numOfPeopleLevels[(int)unlocksScript.GetUnlock(Unlocks.UNLOCKS.CHOPPERCAP)];
+			numOfPeopleAllowed = numOfPeopleLevels[unlocksScript.GetUnlock(Unlocks.UNLOCKS.CHOPPERCAP)];
 		}
 
 		ourTransform.position = spawnPosition.position;
