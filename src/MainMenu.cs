@@ -47,14 +47,14 @@ public class MainMenu : MonoBehaviour {
 			soundList.selection = "Off";
 		}
 		
-		int difference = PlayerPrefs.GetInt("Difficulty", 0);
+		int difficulty = PlayerPrefs.GetInt("Difficulty", 0);
 		
-		if (difference== 0)
+		if (difficulty == 0)
 		{
 			difficultyList.selection = "Easy";
 		}
 		
-		else if (difference == 1)
+		else if (difficulty == 1)
 		{
 			difficultyList.selection = "Normal";
 		}
@@ -78,7 +78,7 @@ public class MainMenu : MonoBehaviour {
 			storeDisableButtons[x].isEnabled = false;
 		}
 		
-		int highScore = PlayerPrefs.GetInt("HighScore" + difference.ToString(), 0);
+		int highScore = PlayerPrefs.GetInt("HighScore" + difficulty.ToString(), 0);
 		
 		highScoreText.text = "Current High Score: " + highScore.ToString ();		
 	}
@@ -460,27 +460,27 @@ public class MainMenu : MonoBehaviour {
 	
 	public void DifficultyChanged(string selected)
 	{
-		int difference = 0;
+		int difficulty = 0;
 		
 		if (selected == "Easy")
 		{
 			PlayerPrefs.SetInt("Difficulty", 0);
-			difference = 0;
+			difficulty = 0;
 		}
 		
 		else if (selected == "Normal")
 		{
 			PlayerPrefs.SetInt("Difficulty", 1);
-			difference = 1;
+			difficulty = 1;
 		}
 		
 		else
 		{
 			PlayerPrefs.SetInt("Difficulty", 2);
-			difference = 2;
+			difficulty = 2;
 		}
 		
-		int highScore = PlayerPrefs.GetInt("HighScore" + difference, 0);
+		int highScore = PlayerPrefs.GetInt("HighScore" + difficulty, 0);
 		
 		highScoreText.text = "Current High Score: " + highScore.ToString ();
 	}

@@ -32,7 +32,7 @@ public class PeopleSpawner : MonoBehaviour {
 		peopleScripts = new Person[maxPeople];
 		respawnQueue = new Queue<GameObject>();
 		
-		int difference = PlayerPrefs.GetInt("Difficulty", 0);
+		int difficulty = PlayerPrefs.GetInt("Difficulty", 0);
 		
 		float saveRateMod = 1.0f;
 		float enduranceMod = 1.0f;
@@ -46,8 +46,8 @@ public class PeopleSpawner : MonoBehaviour {
 			enduranceMod = drownTimeMods[unlocks.GetUnlock(Unlocks.UNLOCKS.ENDURANCE)];
 		}
 		
-		saveRate = saveRates [difference] * saveRateMod;
-		drownTime = drownTimes[difference] * enduranceMod; 
+		saveRate = saveRates [difficulty] * saveRateMod;
+		drownTime = drownTimes[difficulty] * enduranceMod; 
 			
 		for (int x = 0; x < maxPeople; ++x)
 		{

@@ -77,8 +77,8 @@ public class Player : MonoBehaviour
 			managerScript = managerObject.GetComponent<GameManager>();
 		}
 
-		int difficutly = PlayerPrefs.GetInt("Difficulty", 0);
-		saveTime = saveTimes[difficutly];
+		int difficulty = PlayerPrefs.GetInt("Difficulty", 0);
+		saveTime = saveTimes[difficulty];
 		}
 	
 	// Update is called once per frame
