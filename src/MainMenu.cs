@@ -294,8 +294,7 @@ public class MainMenu : MonoBehaviour {
 		}
 		
 		unlockScript.SubtractCoins (unlockScript.GetCost (currentUnlock));
-		unlockScript 
-		.IncrementUnlock (currentUnlock);
+		unlockScript.IncrementUnlock (currentUnlock);
 		
 		for (int x = 0; x < starsOn.Length; ++x)
 		{

@@ -238,9 +238,7 @@ public class Person : MonoBehaviour {
 		
 		if (other.tag == "Saver")
 		{
-			Transform st = other.transform;
-			
-			saverTrans = st;
+			saverTrans = other.transform;
 			
 			isInSaver = true;
 		}
