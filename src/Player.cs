@@ -348,7 +348,7 @@ public class Player : MonoBehaviour
 		if (other.transform.tag == "Wall" ||
 		    other.transform.tag == "Ship")
 		{
-			ourRigid.angularVelocity = Vector3.forward * 0;
+			ourRigid.angularVelocity = Vector3.zero;
 		}
 	}
 
@@ -356,13 +356,13 @@ public class Player : MonoBehaviour
 	{
 		if (other.transform.tag == "Wall")
 		{
-			ourRigid.angularVelocity = Vector3.forward * 0;
+			ourRigid.angularVelocity = Vector3.zero;
 		}
 	}
 
 	void OnCollisionExit(Collision other)
 	{
-		ourRigid.angularVelocity = Vector3.forward * 0;
+		ourRigid.angularVelocity = Vector3.zero;
 	}
 
 	void OnTriggerEnter(Collider other)
